@@ -1,0 +1,27 @@
+using System;
+
+namespace BeldaZo.Entities
+{
+    public class Notificaciones
+    {
+        public long IdNotificaciones { get; set; }
+        public long? UserId { get; set; }
+
+        public string Titulo { get; set; }
+        public string Descripcion { get; set; }
+        public string Correo { get; set; }
+
+        public DateTime? Fecha { get; set; }
+        /// <summary>
+        /// Throws when Fecha is null; hh is the 12-hour clock without AM/PM.
+        /// </summary>
+        public string Fechaa => Fecha.Value.ToString("dd/MM/yyyy hh:mm");
+
+        public string Imagen { get; set; }
+
+        /// <summary>
+        /// Settable only inside this assembly; the template selector branches on it.
+        /// </summary>
+        public int Id { get; internal set; }
+    }
+}

@@ -1,0 +1,22 @@
+using BeldaZo.Droid.Renderers;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+
+[assembly: ExportRendererAttribute(typeof(Label), typeof(FontAwesomeIconRenderer))]
+namespace BeldaZo.Droid.Renderers
+{
+  public class FontAwesomeIconRenderer : LabelRenderer
+  {
+    protected override void OnElementChanged(ElementChangedEventArgs<Label> e)
+    {
+      base.OnElementChanged(e);
+
+      // This renderer is exported for every Label. The typeface is set only on the first attach,
+      // so a later element swap keeps it.
+      if (e.OldElement == null)
+      {
+                Control.Typeface = Android.Graphics.Typeface.CreateFromAsset(Forms.Context.Assets, $"FontAwesome.ttf");
+      }
+    }
+  }
+}

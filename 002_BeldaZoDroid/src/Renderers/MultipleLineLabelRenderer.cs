@@ -1,0 +1,29 @@
+using Android.Text;
+using Android.Views;
+using BeldaZo.Droid.Renderers;
+using BeldaZo.Views.Shared;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+
+[assembly: ExportRendererAttribute(typeof(MultipleLineLabel), typeof(MultipleLineLabelRenderer))]
+namespace BeldaZo.Droid.Renderers
+{
+  public class MultipleLineLabelRenderer : LabelRenderer
+  {
+    protected override void OnElementChanged(ElementChangedEventArgs<Label> e)
+    {
+      base.OnElementChanged(e);
+
+      if (Control != null)
+      {
+        // The line limit is read from the element on every layout pass, so a changed MaxLines
+        // applies after the next layout.
+        Control.LayoutChange += (object s, LayoutChangeEventArgs arg) =>
+        {
+          Control.Ellipsize = TextUtils.TruncateAt.End;
+          Control.SetMaxLines(((MultipleLineLabel)Element).MaxLines);
+        };
+      }
+    }
+  }
+}

@@ -1,0 +1,29 @@
+using Android.Graphics;
+using BeldaZo.Droid.Renderers;
+using BeldaZo.Views.Common;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+
+[assembly: ExportRendererAttribute(typeof(Underlined), typeof(UnderlinedRenderer))]
+namespace BeldaZo.Droid.Renderers
+{
+  public class UnderlinedRenderer : LabelRenderer
+  {
+
+    protected override void OnElementChanged(ElementChangedEventArgs<Label> e)
+    {
+      base.OnElementChanged(e);
+
+      if (Control != null)
+      {
+        if (Element != null)
+        {
+          // Assigning replaces all paint flags with underline alone. IsUnderlined is read only at
+          // attach, so later changes are not picked up.
+          if (((Underlined)Element).IsUnderlined)
+            Control.PaintFlags = PaintFlags.UnderlineText;
+        }
+      }
+    }
+  }
+}
