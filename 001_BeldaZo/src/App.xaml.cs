@@ -2,8 +2,6 @@ using System;
 using System.Diagnostics;
 using BeldaZo.DependencyServices;
 using BeldaZo.Resources;
-using BeldaZo.Shared;
-using BeldaZo.ViewModels;
 using BeldaZo.Views;
 using BeldaZo.Views.Navigation;
 using Microsoft.AppCenter;

@@ -339,4 +339,37 @@ namespace BeldaZo.Annotations
 		/// </summary>
 		public CollectionAccessType CollectionAccessType { get; private set; }
 	}
+
+	/// <summary>
+	/// Indicates that the value of the marked element could never be <c>null</c>.
+	/// </summary>
+	[AttributeUsage(
+		AttributeTargets.Method | AttributeTargets.Parameter | AttributeTargets.Property |
+		AttributeTargets.Delegate | AttributeTargets.Field | AttributeTargets.Event)]
+	public sealed class NotNullAttribute : Attribute
+	{
+	}
+
+	/// <summary>
+	/// The conditions an <see cref="AssertionConditionAttribute"/> can name.
+	/// </summary>
+	public enum AssertionConditionType
+	{
+		Is_True = 0,
+		Is_False = 1,
+		Is_Null = 2,
+		Is_Not_Null = 3,
+	}
+
+	/// <summary>
+	/// How a method treats the collection it belongs to; flags, so access types can be combined.
+	/// </summary>
+	[Flags]
+	public enum CollectionAccessType
+	{
+		None = 0,
+		Read = 1,
+		ModifyExistingContent = 2,
+		UpdatedContent = ModifyExistingContent | 4
+	}
 }

@@ -3,7 +3,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.GoogleMaps;
 using BeldaZo.Helpers;
-using BeldaZo.APIService;
 using Newtonsoft.Json;
 using BeldaZo.Models;
 

@@ -97,6 +97,7 @@ namespace BeldaZo.Views.Navigation
 			Master = master;
 
 			var detail = new TabPage();
+			detail.CerrarSesion += DetailOnCerrarSesion;
 			Detail = NavigationPageHelper.Create(detail);
 		}
 

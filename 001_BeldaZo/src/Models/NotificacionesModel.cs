@@ -1,0 +1,28 @@
+using BeldaZo.Entities;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace BeldaZo.Models
+{
+    class NotificacionesModel
+    {
+        const string ApiControllerName = "NotificacionesApi";
+
+        public async Task<RootObject<List<Notificaciones>>> GetListAsync()
+        {
+            ModelBase<List<Notificaciones>> api = new ModelBase<List<Notificaciones>>(ApiControllerName, 256000L);
+            return await api.GetAsync(new Dictionary<string, object>());
+        }
+
+        public async Task<RootObject<Notificaciones>> GetAsync(long idNotificacion)
+        {
+            ModelBase<Notificaciones> api = new ModelBase<Notificaciones>(ApiControllerName, 256000L);
+            Dictionary<string, object> parametros = new Dictionary<string, object>
+            {
+                { "idNotificacion", idNotificacion }
+            };
+
+            return await api.GetAsync(parametros);
+        }
+    }
+}
