@@ -983,6 +983,61 @@ namespace BeldaZo.Droid {
                         16842995};
         }
 
+        public partial class Drawable {
+
+            // aapt resource value: 0x7f070008
+            public const int notification_icon = 2131165192;
+
+            static Drawable() {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+
+            private Drawable() {
+            }
+        }
+
+        public partial class Layout {
+
+            // aapt resource value: 0x7f0b0000
+            public const int Tabbar = 2131427328;
+
+            // aapt resource value: 0x7f0b0001
+            public const int Toolbar = 2131427329;
+
+            static Layout() {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+
+            private Layout() {
+            }
+        }
+
+        public partial class String {
+
+            // aapt resource value: 0x7f0e0001
+            public const int notification_channel_id = 2131623937;
+
+            static String() {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+
+            private String() {
+            }
+        }
+
+        public partial class Style {
+
+            // aapt resource value: 0x7f0f0000
+            public const int MainTheme = 2131689472;
+
+            static Style() {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+
+            private Style() {
+            }
+        }
+
         public class Xml {
 
             // aapt resource value: 0x7f100000
