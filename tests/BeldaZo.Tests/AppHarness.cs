@@ -129,11 +129,12 @@ namespace BeldaZo.Tests
 
         public void Type(Page page, int entry, string text) => Run(() => All<Entry>(page).ElementAt(entry).Text = text);
 
-        /// <summary>Taps the button (or link) that shows the text.</summary>
-        public void Tap(Page page, string text) => Run(() =>
+        /// <summary>Taps the button, link or icon that shows the text.</summary>
+        public void Tap(Element root, string text) => Run(() =>
         {
-            var label = All<Label>(page).First(l => l.Text == text && l.IsVisible);
-            var view = label.Parent is StackLayout s && s.Parent is BotonBase b ? b : label.Parent is BotonBase p ? p : (View)label;
+            View view = All<Label>(root).First(l => l.Text == text && l.IsVisible);
+            while (!view.GestureRecognizers.OfType<TapGestureRecognizer>().Any())
+                view = (View)view.Parent;
             foreach (var tap in view.GestureRecognizers.OfType<TapGestureRecognizer>())
                 tap.SendTapped(view);
         });
@@ -150,7 +151,14 @@ namespace BeldaZo.Tests
         public Dialog Dialog(string text)
         {
             Dialog dialog = null;
-            Until(() => (dialog = Platform.Dialogs.FirstOrDefault(d => d.Message == text || d.Title == text)) != null);
+            try
+            {
+                Until(() => (dialog = Platform.Dialogs.FirstOrDefault(d => d.Message == text || d.Title == text)) != null);
+            }
+            catch (TimeoutException)
+            {
+                throw new TimeoutException($"No dialog \"{text}\"; shown: {string.Join(" | ", Platform.Dialogs)}; crashes: {string.Join(" | ", Device.Crashes)}");
+            }
             return dialog;
         }
 

@@ -68,7 +68,8 @@ namespace BeldaZo.Models
                     RootObject<T> result = null;
                     try
                     {
-                        result = JsonConvert.DeserializeObject<RootObject<T>>(json);
+                        // An error reply may carry a null Result, which a value type cannot take.
+                        result = JsonConvert.DeserializeObject<RootObject<T>>(json, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore });
                     }
                     catch (JsonException)
                     {
