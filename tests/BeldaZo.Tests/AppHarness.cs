@@ -29,7 +29,7 @@ namespace BeldaZo.Tests
         public const string Propietario = "propietario@bridera.example";
         readonly Process _server;
 
-        public AppHarness(string culture = "es")
+        public AppHarness(string culture = "es", string seed = "seed.tests.json")
         {
             CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.DefaultThreadCurrentCulture = new CultureInfo(culture);
             Folder = Directory.CreateTempSubdirectory("beldazo").FullName;
@@ -41,7 +41,7 @@ namespace BeldaZo.Tests
             var port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
             Address = $"http://127.0.0.1:{port}/";
-            _server = Process.Start(new ProcessStartInfo("dotnet", $"ApiServer.dll --urls {Address} --seed seed.tests.json")
+            _server = Process.Start(new ProcessStartInfo("dotnet", $"ApiServer.dll --urls {Address} --seed {seed}")
             {
                 WorkingDirectory = AppContext.BaseDirectory,
                 RedirectStandardOutput = true
@@ -79,9 +79,10 @@ namespace BeldaZo.Tests
             Settings.Password = password;
         }
 
-        public AppHarness Launch()
+        public AppHarness Launch(params string[] grantedPermissions)
         {
             Device = new AndroidDevice(AppContext.BaseDirectory);
+            Device.GrantedPermissions.UnionWith(grantedPermissions);
             Device.Launch(typeof(MainActivity).Assembly);
             return this;
         }

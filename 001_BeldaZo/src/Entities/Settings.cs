@@ -16,7 +16,6 @@ namespace BeldaZo.Entities
 
         public static string VellaroTokenUri => "http://api.example/token";
         public static string VellaroApiUri => "http://api.example/Api/";
-        public static string StorageConnection => "DefaultEndpointsProtocol=https;AccountName=<storage-account>;AccountKey=<storage-account-key>;EndpointSuffix=core.windows.net";
         public static string StorageContainer => "fotos";
         public static int TiempoInicioRuta => 180;
         #endregion
@@ -39,6 +38,15 @@ namespace BeldaZo.Entities
         {
             get => AppSettings.GetValueOrDefault(nameof(ApiUri), "", null);
             set => AppSettings.AddOrUpdateValue(nameof(ApiUri), value, null);
+        }
+
+        /// <summary>
+        /// The blob storage account that BlobStorageService uploads to.
+        /// </summary>
+        public static string StorageConnection
+        {
+            get => AppSettings.GetValueOrDefault(nameof(StorageConnection), "DefaultEndpointsProtocol=https;AccountName=<storage-account>;AccountKey=<storage-account-key>;EndpointSuffix=core.windows.net", null);
+            set => AppSettings.AddOrUpdateValue(nameof(StorageConnection), value, null);
         }
 
         public static string TokenUri
