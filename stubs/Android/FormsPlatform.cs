@@ -51,14 +51,16 @@ namespace Xamarin.Forms
     [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
     public sealed class ExportRendererAttribute : HandlerAttribute
     {
+        /// <param name="handler">The element type.</param>
+        /// <param name="target">The renderer type.</param>
         public ExportRendererAttribute(Type handler, Type target) : base(handler, target)
         {
-            Handler = handler;
-            Target = target;
+            ElementType = handler;
+            RendererType = target;
         }
 
-        public Type Handler { get; }
-        public Type Target { get; }
+        public Type ElementType { get; }
+        public Type RendererType { get; }
     }
 
     sealed class AndroidPlatformServices : IPlatformServices
@@ -321,7 +323,7 @@ namespace Xamarin.Forms.Platform.Android
             {
                 _handlers = _handlers ?? AppDomain.CurrentDomain.GetAssemblies()
                     .SelectMany(a => a.GetCustomAttributes<ExportRendererAttribute>())
-                    .GroupBy(a => a.Target).ToDictionary(g => g.Key, g => g.Last().Handler);
+                    .GroupBy(a => a.ElementType).ToDictionary(g => g.Key, g => g.Last().RendererType);
                 var type = element.GetType();
                 while (type != null && !_handlers.ContainsKey(type))
                     type = type.BaseType;
