@@ -40,5 +40,6 @@ using (var device = new AndroidDevice(AppContext.BaseDirectory))
     });
 }
 
+// A button's own label is printed as the button.
 static System.Collections.Generic.IEnumerable<Element> Descendants(Element element)
-    => new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Descendants));
+    => new[] { element }.Concat(element is BotonBase ? Enumerable.Empty<Element>() : ((IElementController)element).LogicalChildren.SelectMany(Descendants));

@@ -1,0 +1,71 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using BeldaZo.Entities;
+using BeldaZo.Models;
+using Microsoft.Azure.Storage;
+using Microsoft.Azure.Storage.Blob;
+using Xunit;
+
+namespace BeldaZo.Tests
+{
+    public class BlobStorageTests
+    {
+        // Azurite's documented development account.
+        const string Key = "Eby8vdM02xNOcqFlqUwJPLlmEtlCDXJ1OUzFT50uSRZ6IFsuFq2UVErCz4I6tq/K1SZFPTOtr/KBHBeksoGMGw==";
+
+        [Fact]
+        public void UploadBlobStoresTheFileUnderANewNameWithItsContentType()
+        {
+            var root = new DirectoryInfo(AppContext.BaseDirectory);
+            while (!Directory.Exists(Path.Combine(root.FullName, "stubs", "storage")))
+                root = root.Parent;
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var azurite = Process.Start(new ProcessStartInfo(Path.Combine(root.FullName, "stubs", "storage", "node_modules", ".bin", "azurite-blob"),
+                $"--blobHost 127.0.0.1 --blobPort {port} --inMemoryPersistence --disableTelemetry") { RedirectStandardOutput = true });
+            using (var app = new AppHarness())
+            {
+                try
+                {
+                    for (var tries = 0; ; tries++)
+                    {
+                        try { using (new TcpClient("127.0.0.1", port)) break; }
+                        catch (SocketException) when (tries < 300) { Thread.Sleep(100); }
+                    }
+                    Settings.StorageConnection = $"DefaultEndpointsProtocol=http;AccountName=devstoreaccount1;AccountKey={Key};BlobEndpoint=http://127.0.0.1:{port}/devstoreaccount1;";
+                    var container = CloudStorageAccount.Parse(Settings.StorageConnection).CreateCloudBlobClient().GetContainerReference(Settings.StorageContainer);
+                    container.CreateIfNotExistsAsync().Wait();
+
+                    var foto = new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 7 };
+                    var uri = BlobStorageService.UploadBlob(foto, "Casa.PNG").Result;
+                    var again = BlobStorageService.UploadBlob(foto, "Casa.PNG").Result;
+                    var sinTipo = BlobStorageService.UploadBlob(new byte[] { 1 }, "notas").Result;
+
+                    Assert.StartsWith($"http://127.0.0.1:{port}/devstoreaccount1/fotos/biblioteca/", uri);
+                    Assert.EndsWith(".png", uri);
+                    Assert.NotEqual(uri, again);
+                    var blob = container.GetBlockBlobReference(uri.Substring(uri.IndexOf("biblioteca/", StringComparison.Ordinal)));
+                    blob.FetchAttributesAsync().Wait();
+                    Assert.Equal("image/png", blob.Properties.ContentType);
+                    var stored = new MemoryStream();
+                    blob.DownloadToStreamAsync(stored).Wait();
+                    Assert.Equal(foto, stored.ToArray());
+                    var plain = container.GetBlockBlobReference(sinTipo.Substring(sinTipo.IndexOf("biblioteca/", StringComparison.Ordinal)));
+                    plain.FetchAttributesAsync().Wait();
+                    Assert.NotEqual("image/png", plain.Properties.ContentType);
+                }
+                finally
+                {
+                    azurite.Kill(true);
+                }
+            }
+        }
+    }
+}
