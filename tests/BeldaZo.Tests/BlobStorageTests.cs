@@ -19,7 +19,7 @@ namespace BeldaZo.Tests
         const string Key = "Eby8vdM02xNOcqFlqUwJPLlmEtlCDXJ1OUzFT50uSRZ6IFsuFq2UVErCz4I6tq/K1SZFPTOtr/KBHBeksoGMGw==";
 
         [Fact]
-        public void UploadBlobStoresTheFileUnderANewNameWithItsContentType()
+        public async System.Threading.Tasks.Task UploadBlobStoresTheFileUnderANewNameWithItsContentType()
         {
             var root = new DirectoryInfo(AppContext.BaseDirectory);
             while (!Directory.Exists(Path.Combine(root.FullName, "stubs", "storage")))
@@ -41,24 +41,24 @@ namespace BeldaZo.Tests
                     }
                     Settings.StorageConnection = $"DefaultEndpointsProtocol=http;AccountName=devstoreaccount1;AccountKey={Key};BlobEndpoint=http://127.0.0.1:{port}/devstoreaccount1;";
                     var container = CloudStorageAccount.Parse(Settings.StorageConnection).CreateCloudBlobClient().GetContainerReference(Settings.StorageContainer);
-                    container.CreateIfNotExistsAsync().Wait();
+                    await container.CreateIfNotExistsAsync();
 
                     var foto = new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 7 };
-                    var uri = BlobStorageService.UploadBlob(foto, "Casa.PNG").Result;
-                    var again = BlobStorageService.UploadBlob(foto, "Casa.PNG").Result;
-                    var sinTipo = BlobStorageService.UploadBlob(new byte[] { 1 }, "notas").Result;
+                    var uri = await BlobStorageService.UploadBlob(foto, "Casa.PNG");
+                    var again = await BlobStorageService.UploadBlob(foto, "Casa.PNG");
+                    var sinTipo = await BlobStorageService.UploadBlob(new byte[] { 1 }, "notas");
 
                     Assert.StartsWith($"http://127.0.0.1:{port}/devstoreaccount1/fotos/biblioteca/", uri);
                     Assert.EndsWith(".png", uri);
                     Assert.NotEqual(uri, again);
                     var blob = container.GetBlockBlobReference(uri.Substring(uri.IndexOf("biblioteca/", StringComparison.Ordinal)));
-                    blob.FetchAttributesAsync().Wait();
+                    await blob.FetchAttributesAsync();
                     Assert.Equal("image/png", blob.Properties.ContentType);
                     var stored = new MemoryStream();
-                    blob.DownloadToStreamAsync(stored).Wait();
+                    await blob.DownloadToStreamAsync(stored);
                     Assert.Equal(foto, stored.ToArray());
                     var plain = container.GetBlockBlobReference(sinTipo.Substring(sinTipo.IndexOf("biblioteca/", StringComparison.Ordinal)));
-                    plain.FetchAttributesAsync().Wait();
+                    await plain.FetchAttributesAsync();
                     Assert.NotEqual("image/png", plain.Properties.ContentType);
                 }
                 finally

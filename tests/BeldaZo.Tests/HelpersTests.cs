@@ -31,8 +31,10 @@ namespace BeldaZo.Tests
         [Fact]
         public void MapImageUriCentersAndMarksTheCoordinates()
         {
+            var culture = CultureInfo.CurrentCulture;
             CultureInfo.CurrentCulture = new CultureInfo("es-MX");
             var uri = new MapImage(19.4326, -99.1332).GetUri();
+            CultureInfo.CurrentCulture = culture;
             Assert.Equal("https://maps.googleapis.com/maps/api/staticmap?center=19.4326,-99.1332&zoom=15&size=600x200&maptype=roadmap&markers=19.4326,-99.1332&language=es&region=MX", uri);
         }
 
@@ -76,10 +78,12 @@ namespace BeldaZo.Tests
         public void RegistroEstadoFollowsTheLanguage()
         {
             var registro = new Registro { Estado = "Activo", EstadoEn = "Active" };
+            var culture = CultureInfo.CurrentUICulture;
             CultureInfo.CurrentUICulture = new CultureInfo("es-MX");
             Assert.Equal("Activo", registro.Estado);
             CultureInfo.CurrentUICulture = new CultureInfo("en-US");
             Assert.Equal("Active", registro.Estado);
+            CultureInfo.CurrentUICulture = culture;
         }
 
         [Theory]

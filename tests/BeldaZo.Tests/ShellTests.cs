@@ -1,4 +1,8 @@
+using System;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Http.Headers;
 using BeldaZo.Entities;
 using BeldaZo.ViewModel;
 using BeldaZo.Views;
@@ -33,7 +37,7 @@ namespace BeldaZo.Tests
         }
 
         [Fact]
-        public void SignOutFromTheMenuBackToLoginWithTheUserFilledIn()
+        public async System.Threading.Tasks.Task SignOutFromTheMenuBackToLoginWithTheUserFilledIn()
         {
             using (var app = new AppHarness())
             {
@@ -41,6 +45,7 @@ namespace BeldaZo.Tests
                 app.Launch();
                 var root = app.Shown<RootPage>(r => r.Master is MainMenuPage);
                 app.Until(() => Settings.Token.Length > 0);
+                var token = Settings.Token;
                 app.TapRow(root.Master, c => ((SampleCategory)c).Name == "Cerrar sesión");
 
                 Assert.Equal(new[] { "Sí", "No" }, app.Dialog("¿Desea cerrar la sesión?").Buttons);
@@ -48,6 +53,31 @@ namespace BeldaZo.Tests
                 Assert.Equal(AppHarness.Agente, app.Run(() => AppHarness.All<Entry>(login).First().Text));
                 Assert.Equal("", Settings.Token);
                 Assert.False(Settings.Confirmado);
+                // The server was told: the old token no longer opens a session.
+                var client = new HttpClient();
+                client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
+                Assert.Equal(HttpStatusCode.Unauthorized, (await client.GetAsync(app.Address + "Api/CitassApi")).StatusCode);
+            }
+        }
+
+        [Fact]
+        public void AnExpiredTokenIsRenewedOnceBeforeTheCall()
+        {
+            using (var app = new AppHarness())
+            {
+                AppHarness.SignedIn(AppHarness.Agente, "agente123");
+                app.Launch();
+                var root = app.Shown<RootPage>(r => r.Master is MainMenuPage);
+                app.Until(() => Settings.Token.Length > 0);
+                Settings.Token = "caducado";
+                Settings.FechaExpiracionToken = DateTime.Now.AddMinutes(-1);
+
+                app.TapRow(root.Master, c => ((SampleCategory)c).Name == "Citas");
+                var citas = app.Shown<CitasPage>();
+                app.Until(() => AppHarness.Texts(citas).Contains("Casa Lomas"));
+                Assert.NotEqual("caducado", Settings.Token);
+                Assert.True(Settings.FechaExpiracionToken > DateTime.Now.AddHours(1));
+                Assert.Empty(app.Platform.Dialogs);
             }
         }
 
