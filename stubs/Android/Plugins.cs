@@ -1,6 +1,6 @@
 // Stand-ins of the Android halves of the plugins that MainActivity initializes: CurrentActivity,
 // Permissions, ZXing.Net.Mobile, FFImageLoading, ImageCircle, CarouselView, GoogleMaps and
-// Xamarin.Essentials. Their renderers draw nothing here, so Init only records the call.
+// Xamarin.Essentials. Their renderers draw nothing here, so there is nothing to initialize.
 using Android.App;
 using Android.Content.PM;
 using Android.OS;
@@ -74,9 +74,7 @@ namespace Xamarin
 {
     public static class FormsGoogleMaps
     {
-        public static bool IsInitialized { get; private set; }
-
-        public static void Init(Activity activity, Bundle bundle) => IsInitialized = true;
+        public static void Init(Activity activity, Bundle bundle) { }
     }
 }
 
