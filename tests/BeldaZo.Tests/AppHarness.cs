@@ -36,10 +36,7 @@ namespace BeldaZo.Tests
             Environment.SetEnvironmentVariable("BELDAZO_DATA", Path.Combine(Folder, "data"));
             Environment.SetEnvironmentVariable("BELDAZO_MEDIA", null);
 
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            var port = FreePort();
             Address = $"http://127.0.0.1:{port}/";
             _server = Process.Start(new ProcessStartInfo("dotnet", $"ApiServer.dll --urls {Address} --seed {seed}")
             {
@@ -48,20 +45,35 @@ namespace BeldaZo.Tests
             });
             _server.OutputDataReceived += (s, e) => ServerLog.Add(e.Data);
             _server.BeginOutputReadLine();
+            WaitForPort(port);
+            Settings.TokenUri = Address + "token";
+            Settings.ApiUri = Address + "Api/";
+        }
+
+        public static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        /// <summary>Waits for a server to listen on the loopback port.</summary>
+        public static void WaitForPort(int port)
+        {
             for (var tries = 0; ; tries++)
             {
                 try
                 {
                     using (new TcpClient("127.0.0.1", port))
-                        break;
+                        return;
                 }
-                catch (SocketException) when (tries < 200)
+                catch (SocketException) when (tries < 300)
                 {
                     Thread.Sleep(100);
                 }
             }
-            Settings.TokenUri = Address + "token";
-            Settings.ApiUri = Address + "Api/";
         }
 
         public string Folder { get; }

@@ -2,9 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using BeldaZo.Entities;
 using BeldaZo.Models;
 using Microsoft.Azure.Storage;
@@ -24,21 +21,14 @@ namespace BeldaZo.Tests
             var root = new DirectoryInfo(AppContext.BaseDirectory);
             while (!Directory.Exists(Path.Combine(root.FullName, "stubs", "storage")))
                 root = root.Parent;
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            var port = AppHarness.FreePort();
             var azurite = Process.Start(new ProcessStartInfo(Path.Combine(root.FullName, "stubs", "storage", "node_modules", ".bin", "azurite-blob"),
                 $"--blobHost 127.0.0.1 --blobPort {port} --inMemoryPersistence --disableTelemetry") { RedirectStandardOutput = true });
             using (var app = new AppHarness())
             {
                 try
                 {
-                    for (var tries = 0; ; tries++)
-                    {
-                        try { using (new TcpClient("127.0.0.1", port)) break; }
-                        catch (SocketException) when (tries < 300) { Thread.Sleep(100); }
-                    }
+                    AppHarness.WaitForPort(port);
                     Settings.StorageConnection = $"DefaultEndpointsProtocol=http;AccountName=devstoreaccount1;AccountKey={Key};BlobEndpoint=http://127.0.0.1:{port}/devstoreaccount1;";
                     var container = CloudStorageAccount.Parse(Settings.StorageConnection).CreateCloudBlobClient().GetContainerReference(Settings.StorageContainer);
                     await container.CreateIfNotExistsAsync();
