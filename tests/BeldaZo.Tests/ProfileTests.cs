@@ -87,7 +87,7 @@ namespace BeldaZo.Tests
                 app.Tap(perfil, "GUARDAR CAMBIOS");
                 app.Dialog("La información se guardó correctamente.");
 
-                app.Run(() => perfil.Navigation.PopAsync());
+                app.Run(() => perfil.Navigation.PopModalAsync());
                 var again = Open<PerfilPage>(app, tab, "Información personal");
                 app.Until(() => AppHarness.All<Entry>(again).First().Text == "Lorena");
                 var user = app.Run(() => ((PerfilViewModel)again.BindingContext).User);
@@ -110,6 +110,9 @@ namespace BeldaZo.Tests
                 app.Run(() => MessagingCenter.Subscribe<App>(this, "Notificaciones", a => sent = true));
                 var lista = Open<NotificacionesPage>(app, root.Master, "Notificaciones");
                 app.Until(() => AppHarness.Texts(lista).Contains("Open house") && sent);
+                // Only the event template (a positive Id) shows the description.
+                Assert.Contains("Evento en Casa Lomas el sábado.", app.Run(() => AppHarness.Texts(lista).ToList()));
+                Assert.DoesNotContain("Ana López agendó una visita a Casa Lomas.", app.Run(() => AppHarness.Texts(lista).ToList()));
                 Assert.Equal(0, Settings.Notificaciones);
                 Assert.Equal(0, Plugin.Badge.CrossBadge.Current.Count);
                 // Newest first.
@@ -122,7 +125,22 @@ namespace BeldaZo.Tests
         }
 
         [Fact]
-        public void TermsAboutAndChangePassword()
+        public void NotificationsWithTheServerUnreachableShowTheConnectionError()
+        {
+            using (var app = new AppHarness())
+            {
+                AppHarness.SignedIn(AppHarness.Agente, "agente123");
+                app.Launch();
+                app.Shown<VentaPage>(p => AppHarness.Texts(p).Contains("Casa Lomas"));
+                Settings.ApiUri = "http://127.0.0.1:9/Api/";
+                Open<NotificacionesPage>(app, app.Shown<RootPage>(r => r.Master is MainMenuPage).Master, "Notificaciones");
+                app.Dialog("No fue posible conectar con el servidor. Verifique su conexión.");
+                Assert.Empty(app.Device.Crashes);
+            }
+        }
+
+        [Fact]
+        public void TermsAboutAndChangePasswordFromBothMenus()
         {
             using (var app = new AppHarness())
             {
@@ -151,9 +169,24 @@ namespace BeldaZo.Tests
                 app.Type(cambio, 1, "4321");
                 app.Tap(cambio, "GUARDAR");
                 app.Dialog("La contraseña se actualizó correctamente");
-                Assert.Equal("4321", Settings.Password);
-                app.Tap(cambio, "CANCELAR");
                 app.Until(() => app.Platform.Top is RootPage);
+                Assert.Equal("4321", Settings.Password);
+
+                // The profile tab opens the same pages, and their buttons close them.
+                var tab = ProfileTab(app);
+                foreach (var boton in new[] { "Aceptar", "Cancelar" })
+                {
+                    app.Tap(Open<TerminosCondicionesPage>(app, tab, "Términos y condiciones"), boton);
+                    app.Until(() => app.Platform.Top is RootPage);
+                }
+                app.Tap(Open<ChangePasswordPage>(app, tab, "Cambiar contraseña"), "CANCELAR");
+                app.Until(() => app.Platform.Top is RootPage);
+                cambio = Open<ChangePasswordPage>(app, tab, "Cambiar contraseña");
+                app.Type(cambio, 0, "5678");
+                app.Type(cambio, 1, "5678");
+                app.Tap(cambio, "GUARDAR");
+                app.Until(() => app.Platform.Top is RootPage && Settings.Password == "5678");
+                Assert.Empty(app.Device.Crashes);
 
                 // The next start signs in with the new password and stays signed in.
                 app.Device.Dispose();

@@ -1,4 +1,5 @@
 using System;
+using Newtonsoft.Json;
 
 namespace BeldaZo.Entities
 {
@@ -20,8 +21,10 @@ namespace BeldaZo.Entities
         public string Imagen { get; set; }
 
         /// <summary>
-        /// Settable only inside this assembly; the template selector branches on it.
+        /// Settable only inside this assembly and by the JSON reader; the template selector
+        /// branches on it.
         /// </summary>
+        [JsonProperty]
         public int Id { get; internal set; }
     }
 }

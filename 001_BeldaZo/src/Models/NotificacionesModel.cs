@@ -11,7 +11,14 @@ namespace BeldaZo.Models
         public async Task<RootObject<List<Notificaciones>>> GetListAsync()
         {
             ModelBase<List<Notificaciones>> api = new ModelBase<List<Notificaciones>>(ApiControllerName, 256000L);
-            return await api.GetAsync(new Dictionary<string, object>());
+            var result = await api.GetAsync(new Dictionary<string, object>());
+            // The view model counts the list before it reads Error, so an error reply carries an
+            // empty one.
+            if (result.Error)
+            {
+                result.Result = new List<Notificaciones>();
+            }
+            return result;
         }
 
         public async Task<RootObject<Notificaciones>> GetAsync(long idNotificacion)

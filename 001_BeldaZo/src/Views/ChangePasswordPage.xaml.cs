@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -16,7 +17,17 @@ namespace BeldaZo.Views
             NavigationPage.SetHasNavigationBar(this, false);
             InitializeComponent();
             _vm = new BeldaZo.ViewModel.ChangePasswordViewModel();
+            _vm.PropertyChanged += VmOnPropertyChanged;
             BindingContext = _vm;
+        }
+
+        async void VmOnPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            // A saved password closes the page, as cancelling does.
+            if (e.PropertyName == nameof(BeldaZo.ViewModel.ChangePasswordViewModel.Close) && _vm.Close)
+            {
+                await Navigation.PopModalAsync();
+            }
         }
 
 

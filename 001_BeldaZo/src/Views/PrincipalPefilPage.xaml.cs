@@ -65,14 +65,14 @@ namespace BeldaZo.Views
                 }
                 else if (sample.Page == typeof(TerminosCondicionesPage))
                 {
-                    await Navigation.PushAsync(new TerminosCondicionesPage());
+                    await Navigation.PushModalAsync(new TerminosCondicionesPage());
                 }
                 else
                 {
                     // The entry's page type needs a public parameterless constructor; a type that
                     // is not a Page yields null here.
                     var page = Activator.CreateInstance(sample.Page) as Page;
-                    await Navigation.PushAsync(page);
+                    await Navigation.PushModalAsync(page);
                     // Clearing the selection lets the same entry be tapped again; only this branch
                     // clears it, so sign-out and terms entries stay selected.
                     LvPantallas.SelectedItem = null;
