@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using BeldaZo.Entities;
+using BeldaZo.ViewModel;
 using BeldaZo.Views;
 using BeldaZo.Views.Common;
 using BeldaZo.Views.Navigation;
@@ -82,7 +83,7 @@ namespace BeldaZo.Tests
         }
 
         [Fact]
-        public void FromSignInToSignUpAndThePasswordReset()
+        public void ThePasswordResetMailsTheTypedAddressAndKeepsThePassword()
         {
             using (var app = new AppHarness())
             {
@@ -90,13 +91,34 @@ namespace BeldaZo.Tests
                 Settings.Confirmado = false;
                 app.Launch();
                 var login = app.Shown<LoginPage>();
+                app.Type(login, 0, "nadie@bridera.example");
                 app.Type(login, 1, "nueva456");
                 app.Platform.Replies.Enqueue("Sí");
                 app.Tap(login, "RESTABLECER CONTRASEÑA");
-                // The reset asks first, then posts the typed password for the stored user.
                 Assert.Equal("Info", app.Dialog("¿Desea restablecer su contraseña?").Title);
-                app.Dialog("Se envió un correo para recuperar su contraseña.");
+                app.Dialog("No fue posible guardar la información.");
 
+                app.Type(login, 0, AppHarness.Agente);
+                app.Platform.Replies.Enqueue("Sí");
+                app.Tap(login, "RESTABLECER CONTRASEÑA");
+                app.Dialog("Se envió un correo para recuperar su contraseña.");
+                app.Until(() => app.ServerLog.Any(l => l != null && l.Contains("Mail to " + AppHarness.Agente)));
+
+                app.Type(login, 1, "agente123");
+                app.Tap(login, "INGRESAR");
+                app.Shown<RootPage>();
+            }
+        }
+
+        [Fact]
+        public void FromSignInToSignUp()
+        {
+            using (var app = new AppHarness())
+            {
+                AppHarness.SignedIn(AppHarness.Agente, "agente123");
+                Settings.Confirmado = false;
+                app.Launch();
+                var login = app.Shown<LoginPage>();
                 app.Tap(login, "REGÍSTRATE");
                 app.Shown<HomePage>();
                 Assert.False(Settings.Registrado);
@@ -105,13 +127,15 @@ namespace BeldaZo.Tests
         }
 
         [Fact]
-        public void RecoverPasswordByMail()
+        public void AfterSignOutRecoverPasswordByMailKeepsTheSessionClosed()
         {
             using (var app = new AppHarness())
             {
-                Settings.Registrado = true;
+                AppHarness.SignedIn(AppHarness.Agente, "agente123");
                 app.Launch();
+                app.TapRow(app.Shown<RootPage>(r => r.Master is MainMenuPage).Master, c => ((SampleCategory)c).Name == "Cerrar sesión");
                 var login = app.Shown<LoginPage>();
+                app.Until(() => Settings.Token == "");
                 app.Tap(login, "¿Olvidaste tu contraseña?");
                 var recover = app.Shown<RecoverPasswordPage>();
 
@@ -125,6 +149,8 @@ namespace BeldaZo.Tests
                 app.Dialog("Se envió un correo para recuperar su contraseña.");
                 app.Shown<LoginPage>(page => app.Platform.Top == page);
                 app.Until(() => app.ServerLog.Any(l => l != null && l.Contains("Mail to " + AppHarness.Agente)));
+                // Signed out, no call renews the token.
+                Assert.Equal("", Settings.Token);
             }
         }
     }

@@ -40,8 +40,9 @@ namespace BeldaZo.Models
 
         async Task<RootObject<T>> SendAsync(HttpMethod method, object body, Dictionary<string, object> parameters)
         {
-            // The token is renewed with the stored login once it is missing or has expired.
-            if (!string.IsNullOrWhiteSpace(Settings.User) && (string.IsNullOrWhiteSpace(Settings.Token) || Settings.FechaExpiracionToken <= DateTime.Now))
+            // While signed in, the token is renewed with the stored login once it is missing or
+            // has expired; a signed-out user stays signed out.
+            if (Settings.Confirmado && !string.IsNullOrWhiteSpace(Settings.User) && (string.IsNullOrWhiteSpace(Settings.Token) || Settings.FechaExpiracionToken <= DateTime.Now))
             {
                 await new LoginModel().AutenticarUsuarioAsync(Settings.User, Settings.Password);
             }

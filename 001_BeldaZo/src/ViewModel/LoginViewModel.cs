@@ -171,8 +171,8 @@ namespace BeldaZo.ViewModel
 
 
         /// <summary>
-        /// Asks for confirmation first. It sends the Password field, not an e-mail, and a blank
-        /// value is not checked here.
+        /// Asks for confirmation first, then asks the server to mail the typed e-mail (Login) a
+        /// recovery link; a blank value is not checked here.
         /// </summary>
         async Task SetRestablecerAsync()
         {
@@ -184,8 +184,8 @@ namespace BeldaZo.ViewModel
 
                 IsLoading = true;
 
-                ChangePasswordModel rest = new ChangePasswordModel();
-                RootObject<bool> result = await rest.PostAsync(Password);
+                RecoverPasswordModel rest = new RecoverPasswordModel();
+                RootObject<bool> result = await rest.PostAsync(Login);
                 if (result.Error)
                 {
                     await Application.Current.MainPage.DisplayAlert("Error", resmgr.GetString("GuardadoError",ci), "OK");
