@@ -51,6 +51,13 @@ namespace BeldaZo.Droid
 
             base.OnCreate(bundle);
 
+            // From Android 8 a notification is shown only on a channel that the app has created.
+            if ((int)Build.VERSION.SdkInt >= (int)BuildVersionCodes.O)
+            {
+                var notificationChannelId = GetString(Resource.String.notification_channel_id);
+                ((NotificationManager)GetSystemService(NotificationService)).CreateNotificationChannel(new NotificationChannel(notificationChannelId, notificationChannelId, NotificationImportance.Default));
+            }
+
             CachedImageRenderer.Init();
             // Forms must be initialized before any Forms-based plugin init and before
             // LoadApplication creates pages.

@@ -274,8 +274,16 @@ namespace Android.App
 
         public virtual StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId) => StartCommandResult.Sticky;
 
-        /// <summary>A foreground service shows its notification while it runs.</summary>
-        public void StartForeground(int id, Notification notification) => AndroidDevice.Current.NotificationManager.Notify(id, notification);
+        /// <summary>
+        /// A foreground service shows its notification while it runs; one on a channel never
+        /// created is a bad notification.
+        /// </summary>
+        public void StartForeground(int id, Notification notification)
+        {
+            if (!AndroidDevice.Current.NotificationManager.HasChannel(notification.ChannelId))
+                throw new InvalidOperationException("Bad notification for startForeground: invalid channel");
+            AndroidDevice.Current.NotificationManager.Notify(id, notification);
+        }
 
         public void StopForeground(bool removeNotification)
         {
@@ -330,13 +338,33 @@ namespace Android.App
         }
     }
 
-    /// <summary>The status bar: the notifications posted, one per id.</summary>
+    public enum NotificationImportance { Default = 3 }
+
+    public class NotificationChannel
+    {
+        public NotificationChannel(string id, string name, NotificationImportance importance) { Id = id; }
+
+        public string Id { get; }
+    }
+
+    /// <summary>
+    /// The status bar: the notifications posted, one per id. As from Android 8, a notification
+    /// whose channel was never created is not posted.
+    /// </summary>
     public class NotificationManager
     {
+        readonly HashSet<string> _channels = new HashSet<string>();
+
         public List<Notification> Posted { get; } = new List<Notification>();
+
+        public void CreateNotificationChannel(NotificationChannel channel) => _channels.Add(channel.Id);
+
+        internal bool HasChannel(string channelId) => channelId != null && _channels.Contains(channelId);
 
         public void Notify(int id, Notification notification)
         {
+            if (!HasChannel(notification.ChannelId))
+                return;
             Posted.RemoveAll(n => n.Id == id);
             notification.Id = id;
             Posted.Add(notification);

@@ -213,8 +213,8 @@ namespace Xamarin.Forms.Platform.Android
 
     /// <summary>
     /// Shows the app's MainPage, or the top of its modal stack, on the device: after each frame it
-    /// marks what is shown platform-enabled, realizes list rows, creates the exported renderers,
-    /// sends Appearing and Disappearing, and answers dialogs.
+    /// marks the MainPage and its modals platform-enabled, realizes list rows, creates the
+    /// exported renderers, sends Appearing and Disappearing, and answers dialogs.
     /// </summary>
     public sealed class AppPlatform : INavigation
     {
@@ -270,8 +270,10 @@ namespace Xamarin.Forms.Platform.Android
         {
             if (Application.Current != _application || Top == null)
                 return;
+            // The pages under the top modal stay on screen, so they too are platform-enabled.
             var shown = new List<Page>();
-            Show(Top, shown, true);
+            foreach (var page in new[] { _application.MainPage }.Concat(_modals).ToList())
+                Show(page, shown, page == Top);
             foreach (var page in _shown.Except(shown).ToList())
                 page.SendDisappearing();
             foreach (var page in shown.Except(_shown).ToList())

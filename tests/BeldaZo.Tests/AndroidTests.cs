@@ -97,6 +97,9 @@ namespace BeldaZo.Tests
 
                 var notification = app.Device.NotificationManager.Posted.Single();
                 Assert.Equal("Nueva cita", notification.ContentTitle);
+                // The app created its channel; on one never created nothing is posted.
+                app.Run(() => app.Device.NotificationManager.Notify(1, new Android.App.Notification.Builder(app.Device.Activity, "otro").Build()));
+                Assert.Single(app.Device.NotificationManager.Posted);
                 Assert.Equal(3, Settings.Notificaciones);
                 Assert.Equal(3, Plugin.Badge.CrossBadge.Current.Count);
                 Assert.DoesNotContain(app.Device.RunningServices, s => s.GetType().Name == "BadgeService");
