@@ -32,7 +32,8 @@ namespace BeldaZo.Tests
         public void MapImageUriCentersAndMarksTheCoordinates()
         {
             var culture = CultureInfo.CurrentCulture;
-            CultureInfo.CurrentCulture = new CultureInfo("es-MX");
+            // A culture that writes decimals with a comma.
+            CultureInfo.CurrentCulture = new CultureInfo("es-ES");
             var uri = new MapImage(19.4326, -99.1332).GetUri();
             CultureInfo.CurrentCulture = culture;
             Assert.Equal("https://maps.googleapis.com/maps/api/staticmap?center=19.4326,-99.1332&zoom=15&size=600x200&maptype=roadmap&markers=19.4326,-99.1332&language=es&region=MX", uri);

@@ -22,8 +22,8 @@ namespace BeldaZo.Entities
         public string GetUri()
         {
             // The marker sits on the map centre, and string.Format writes the coordinates with the
-            // current culture.
-            var uri = string.Format("https://maps.googleapis.com/maps/api/staticmap?center={0},{1}&zoom={2}&size={3}x{4}&maptype=roadmap&markers={5},{6}&language=es&region=MX", Latitud, Longitud, Zoom, SizeWidth, SizeHeight, Latitud, Longitud);
+            // invariant culture, as the map server reads them.
+            var uri = string.Format(System.Globalization.CultureInfo.InvariantCulture, "https://maps.googleapis.com/maps/api/staticmap?center={0},{1}&zoom={2}&size={3}x{4}&maptype=roadmap&markers={5},{6}&language=es&region=MX", Latitud, Longitud, Zoom, SizeWidth, SizeHeight, Latitud, Longitud);
 
             return uri;
         }
