@@ -100,6 +100,23 @@ namespace Android.OS
 
     public class Binder : Java.Lang.Object, IBinder { }
 
+    public sealed class Looper
+    {
+        public static Looper MainLooper { get; } = new Looper();
+    }
+
+    /// <summary>Posts to the main thread's queue (the only looper here).</summary>
+    public class Handler : Java.Lang.Object
+    {
+        public Handler(Looper looper) { }
+
+        public bool Post(Action action)
+        {
+            AndroidDevice.Current.Post(action);
+            return true;
+        }
+    }
+
     public enum BuildVersionCodes { M = 23, N = 24, O = 26, P = 28 }
 
     public static class Build
@@ -440,9 +457,16 @@ namespace Android.Widget
 
         public event EventHandler<LayoutChangeEventArgs> LayoutChange;
 
-        public void SetMaxLines(int maxLines) => MaxLines = maxLines;
+        /// <summary>As on Android, setting the line limit asks for a layout.</summary>
+        public void SetMaxLines(int maxLines)
+        {
+            MaxLines = maxLines;
+            RequestLayout();
+        }
 
         public void RequestLayout() => _layoutRequested = true;
+
+        public bool IsLayoutRequested => _layoutRequested;
 
         /// <summary>The layout pass of a frame: lays the view out when it asked for it.</summary>
         public void LayoutIfRequested()

@@ -129,6 +129,9 @@ namespace Android.Host
             }
         }
 
+        /// <summary>Starts the app's process for its services alone, with no activity created.</summary>
+        public void StartProcess(Assembly app) => _app = app;
+
         /// <summary>Launches the MainLauncher activity of the app assembly: create, then start.</summary>
         public Activity Launch(Assembly app)
         {

@@ -81,13 +81,23 @@ namespace WindowsAzure.Messaging
                 Hubs[notificationHubPath] = _registrations = new List<Registration>();
         }
 
+        /// <summary>Set by a test: the hub cannot be reached and every call fails.</summary>
+        public static bool Unreachable { get; set; }
+
         public Registration Register(string pnsHandle, params string[] tags)
         {
+            if (Unreachable)
+                throw new System.Net.Http.HttpRequestException("The notification hub cannot be reached.");
             var registration = new Registration { RegistrationId = Guid.NewGuid().ToString(), PNSHandle = pnsHandle, Tags = tags };
             _registrations.Add(registration);
             return registration;
         }
 
-        public void UnregisterAll(string pnsHandle) => _registrations.RemoveAll(r => r.PNSHandle == pnsHandle);
+        public void UnregisterAll(string pnsHandle)
+        {
+            if (Unreachable)
+                throw new System.Net.Http.HttpRequestException("The notification hub cannot be reached.");
+            _registrations.RemoveAll(r => r.PNSHandle == pnsHandle);
+        }
     }
 }

@@ -246,7 +246,7 @@ class Notificacion
     public string Titulo { get; set; }
     public string Descripcion { get; set; }
     public string Correo { get; set; }
-    public DateTime Fecha { get; set; }
+    public DateTime? Fecha { get; set; }
     public string Imagen { get; set; }
     public int Id { get; set; }
 }

@@ -25,13 +25,17 @@ namespace Plugin.Media.Abstractions
         public CameraDevice DefaultCamera { get; set; }
     }
 
-    public class MediaFile
+    public class MediaFile : IDisposable
     {
+        bool _disposed;
+
         public MediaFile(string path) { Path = path; }
 
         public string Path { get; }
 
-        public Stream GetStream() => File.OpenRead(Path);
+        public Stream GetStream() => _disposed ? throw new ObjectDisposedException(nameof(MediaFile)) : File.OpenRead(Path);
+
+        public void Dispose() => _disposed = true;
 
         public Stream GetStreamWithImageRotatedForExternalStorage() => GetStream();
     }

@@ -80,6 +80,24 @@ namespace BeldaZo.Tests
                 Assert.Equal(token, Settings.RegistrationId);
                 var registration = NotificationHub.Hubs.Values.SelectMany(r => r).Single(r => r.PNSHandle == token);
                 Assert.Equal(new[] { Settings.DeviceId }, registration.Tags);
+
+                // With the hub out of reach the refresh is logged and the service goes on.
+                NotificationHub.Unreachable = true;
+                try
+                {
+                    app.Run(() => FirebaseInstanceId.Instance.SendTokenRefresh());
+                }
+                finally
+                {
+                    NotificationHub.Unreachable = false;
+                }
+            }
+            using (var app = new AppHarness())
+            {
+                // A refresh before the activity first runs registers a device id all the same.
+                var token = app.StartProcess().Run(() => FirebaseInstanceId.Instance.SendTokenRefresh());
+                Assert.NotEmpty(Settings.DeviceId);
+                Assert.Equal(new[] { Settings.DeviceId }, NotificationHub.Hubs.Values.SelectMany(r => r).Single(r => r.PNSHandle == token).Tags);
             }
         }
 
@@ -108,6 +126,16 @@ namespace BeldaZo.Tests
                 Assert.Equal(0, Settings.Notificaciones);
                 Assert.Equal(0, Plugin.Badge.CrossBadge.Current.Count);
                 Assert.IsType<HomePage>(app.Platform.Top);
+
+                // After a restart a push starts the process with no activity; it is counted too.
+                app.Device.Dispose();
+                app.StartProcess();
+                // The channel that the first run created stays on the device.
+                var canal = app.Device.GetString(BeldaZo.Droid.Resource.String.notification_channel_id);
+                app.Device.NotificationManager.CreateNotificationChannel(new Android.App.NotificationChannel(canal, canal, Android.App.NotificationImportance.Default));
+                app.Run(() => RemoteMessage.Deliver(new Dictionary<string, string> { { "title", "Nueva cita" } }));
+                app.Until(() => Settings.Notificaciones == 1);
+                Assert.Equal(1, Plugin.Badge.CrossBadge.Current.Count);
             }
         }
 
@@ -120,8 +148,9 @@ namespace BeldaZo.Tests
                 var multiple = new MultipleLineLabel { Text = "Una descripción larga", MaxLines = 2 };
                 var underlined = new Underlined { Text = "Subrayado", IsUnderlined = true };
                 var plain = new Underlined { Text = "Sin subrayar" };
-                var label = new Label { Text = Icon.FACamera };
-                var page = new ContentPage { Content = new StackLayout { Children = { multiple, underlined, plain, label } } };
+                var label = new FontAwesomeIcon { Text = Icon.FACamera };
+                var texto = new Label { Text = "Texto" };
+                var page = new ContentPage { Content = new StackLayout { Children = { multiple, underlined, plain, label, texto } } };
                 app.Run(() => Application.Current.MainPage.Navigation.PushModalAsync(page));
                 app.Until(() => AppPlatform.GetRenderer(label) != null);
 
@@ -129,12 +158,16 @@ namespace BeldaZo.Tests
                 {
                     var font = (FontAwesomeIconRenderer)AppPlatform.GetRenderer(label);
                     Assert.Equal("FontAwesome.ttf", font.Control.Typeface.Asset);
+                    // An ordinary label keeps the text font.
+                    Assert.IsNotType<FontAwesomeIconRenderer>(AppPlatform.GetRenderer(texto));
                     var lines = ((MultipleLineLabelRenderer)AppPlatform.GetRenderer(multiple)).Control;
                     Assert.Equal(TextUtils.TruncateAt.End, lines.Ellipsize);
                     Assert.Equal(2, lines.MaxLines);
                     Assert.Equal(PaintFlags.UnderlineText, ((UnderlinedRenderer)AppPlatform.GetRenderer(underlined)).Control.PaintFlags);
                     Assert.NotEqual(PaintFlags.UnderlineText, ((UnderlinedRenderer)AppPlatform.GetRenderer(plain)).Control.PaintFlags);
                 });
+                // Once the limit is set, a layout pass asks for no other.
+                app.Until(() => !((MultipleLineLabelRenderer)AppPlatform.GetRenderer(multiple)).Control.IsLayoutRequested);
             }
         }
     }

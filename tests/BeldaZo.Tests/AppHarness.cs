@@ -99,6 +99,16 @@ namespace BeldaZo.Tests
             return this;
         }
 
+        /// <summary>A new process that the device starts for a service (a push, a token refresh):
+        /// no activity has been created in it.</summary>
+        public AppHarness StartProcess()
+        {
+            Device = new AndroidDevice(AppContext.BaseDirectory);
+            Device.StartProcess(typeof(MainActivity).Assembly);
+            MainActivity.instance = null;
+            return this;
+        }
+
         /// <summary>Waits for the page of that type to be on screen and returns it.</summary>
         public T Shown<T>(Func<T, bool> ready = null) where T : Page
         {

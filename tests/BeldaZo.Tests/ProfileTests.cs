@@ -115,12 +115,18 @@ namespace BeldaZo.Tests
                 Assert.DoesNotContain("Ana López agendó una visita a Casa Lomas.", app.Run(() => AppHarness.Texts(lista).ToList()));
                 Assert.Equal(0, Settings.Notificaciones);
                 Assert.Equal(0, Plugin.Badge.CrossBadge.Current.Count);
-                // Newest first.
-                Assert.Equal(new[] { "Open house", "Nueva cita" }, app.Run(() => AppHarness.All<ListView>(lista).Single().ItemsSource.Cast<Notificaciones>().Select(n => n.Titulo).ToList()));
+                // Newest first; one without a date shows without it.
+                Assert.Equal(new[] { "Open house", "Nueva cita", "Aviso" }, app.Run(() => AppHarness.All<ListView>(lista).Single().ItemsSource.Cast<Notificaciones>().Select(n => n.Titulo).ToList()));
+                Assert.Contains("05/12/2026 12:00", app.Run(() => AppHarness.Texts(lista).ToList()));
 
                 app.TapRow(lista, n => ((Notificaciones)n).IdNotificaciones == 1);
                 var una = app.Shown<NotificacionPage>(p => AppHarness.Texts(p).Contains("Nueva cita"));
                 Assert.Contains("Ana López agendó una visita a Casa Lomas.", app.Run(() => AppHarness.Texts(una).ToList()));
+                app.Run(() => una.Navigation.PopModalAsync());
+                app.Shown<NotificacionesPage>(p => AppHarness.Texts(p).Contains("Aviso"));
+                app.TapRow(lista, n => ((Notificaciones)n).IdNotificaciones == 4);
+                app.Shown<NotificacionPage>(p => AppHarness.Texts(p).Contains("Aviso sin fecha."));
+                Assert.Empty(app.Device.Crashes);
             }
         }
 

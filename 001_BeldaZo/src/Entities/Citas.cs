@@ -13,9 +13,9 @@ namespace BeldaZo.Entities
         public string TelefonoVisita { get; set; }
         public DateTime FechaVisita { get; set; }
         /// <summary>
-        /// hh is the 12-hour clock with no AM/PM marker, so 09:30 and 21:30 both print 09:30.
+        /// HH is the 24-hour clock, so 09:30 and 21:30 print apart.
         /// </summary>
-        public string Fecha => FechaVisita.ToString("dd/MM/yyyy hh:mm");
+        public string Fecha => FechaVisita.ToString("dd/MM/yyyy HH:mm");
         public string CorreoVisita { get; set; }
         public string Direccion { get; set; }
         public string NombreInmueble { get; set; }

@@ -14,9 +14,9 @@ namespace BeldaZo.Entities
 
         public DateTime? Fecha { get; set; }
         /// <summary>
-        /// Throws when Fecha is null; hh is the 12-hour clock without AM/PM.
+        /// Empty when Fecha is null; HH is the 24-hour clock.
         /// </summary>
-        public string Fechaa => Fecha.Value.ToString("dd/MM/yyyy hh:mm");
+        public string Fechaa => Fecha?.ToString("dd/MM/yyyy HH:mm");
 
         public string Imagen { get; set; }
 

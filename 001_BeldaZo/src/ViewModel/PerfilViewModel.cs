@@ -108,10 +108,12 @@ namespace BeldaZo.ViewModel
 
             byte[] foto;
 
+            using (file)
             using (var memoryStream = new MemoryStream())
             {
                 int vuelta = 0;
-                file.GetStreamWithImageRotatedForExternalStorage().CopyTo(memoryStream);
+                using (var fotoStream = file.GetStreamWithImageRotatedForExternalStorage())
+                    fotoStream.CopyTo(memoryStream);
                 foto = memoryStream.ToArray();
                 // The loop always runs 10 times. The stream is copied again only while the array
                 // is empty, so an image that never arrives waits about 10 s and leaves Foto empty.
@@ -119,7 +121,8 @@ namespace BeldaZo.ViewModel
                 {
                     if (foto.Count() == 0)
                     {
-                        file.GetStreamWithImageRotatedForExternalStorage().CopyTo(memoryStream);
+                        using (var fotoStream = file.GetStreamWithImageRotatedForExternalStorage())
+                            fotoStream.CopyTo(memoryStream);
                         foto = memoryStream.ToArray();
                         await Task.Delay(1000);
                     }
@@ -127,10 +130,8 @@ namespace BeldaZo.ViewModel
                 }
             }
             User.Foto = foto;
-            // The stream stays open for the ImageSource factory. Each call of the factory returns
-            // this same stream, already positioned where the previous read ended.
-            Stream stream = new MemoryStream(foto);
-            ImageSource imagen = ImageSource.FromStream(() => stream);
+            // Each call of the factory reads the photo from its start.
+            ImageSource imagen = ImageSource.FromStream(() => new MemoryStream(foto));
             Image = imagen;
         }
 
@@ -157,10 +158,12 @@ namespace BeldaZo.ViewModel
 
             byte[] foto;
 
+            using (file)
             using (var memoryStream = new MemoryStream())
             {
                 int vuelta = 0;
-                file.GetStream().CopyTo(memoryStream);
+                using (var fotoStream = file.GetStream())
+                    fotoStream.CopyTo(memoryStream);
                 foto = memoryStream.ToArray();
                 // Same empty-read retry as TakePicture: 10 turns, with a 1 s wait only on turns
                 // where nothing was read.
@@ -168,7 +171,8 @@ namespace BeldaZo.ViewModel
                 {
                     if (foto.Count() == 0)
                     {
-                        file.GetStream().CopyTo(memoryStream);
+                        using (var fotoStream = file.GetStream())
+                            fotoStream.CopyTo(memoryStream);
                         foto = memoryStream.ToArray();
                         await Task.Delay(1000);
                     }
@@ -176,8 +180,7 @@ namespace BeldaZo.ViewModel
                 }
             }
             User.Foto = foto;
-            Stream stream = new MemoryStream(foto);
-            ImageSource imagen = ImageSource.FromStream(() => stream);
+            ImageSource imagen = ImageSource.FromStream(() => new MemoryStream(foto));
 
             Image = imagen;
         }

@@ -89,10 +89,12 @@ namespace BeldaZo.ViewModel
                 return;
 
             byte[] byteArray;
+            using (file)
             using (var memoryStream = new MemoryStream())
             {
                 int conta = 0;
-                file.GetStreamWithImageRotatedForExternalStorage().CopyTo(memoryStream);
+                using (var fotoStream = file.GetStreamWithImageRotatedForExternalStorage())
+                    fotoStream.CopyTo(memoryStream);
 
                 byteArray = memoryStream.ToArray();
 
@@ -105,7 +107,8 @@ namespace BeldaZo.ViewModel
                 {
                     if (byteArray.Count() == 0)
                     {                        
-                        file.GetStreamWithImageRotatedForExternalStorage().CopyTo(memoryStream);
+                        using (var fotoStream = file.GetStreamWithImageRotatedForExternalStorage())
+                            fotoStream.CopyTo(memoryStream);
 
                         byteArray = memoryStream.ToArray();
 
@@ -118,8 +121,7 @@ namespace BeldaZo.ViewModel
             // User.Foto holds the bytes that are sent on registration. Image is only the preview
             // built from the same bytes. CheckPicture tells the view that a photo now exists.
             User.Foto = byteArray;
-            Stream stream = new MemoryStream(byteArray);
-            Image = ImageSource.FromStream(() => stream);
+            Image = ImageSource.FromStream(() => new MemoryStream(byteArray));
             this.CheckPicture = true;
         }
 
@@ -151,10 +153,12 @@ namespace BeldaZo.ViewModel
                 return;
 
             byte[] byteArray;
+            using (file)
             using (var memoryStream = new MemoryStream())
             {
                 int conta = 0;
-                file.GetStream().CopyTo(memoryStream);
+                using (var fotoStream = file.GetStream())
+                    fotoStream.CopyTo(memoryStream);
 
                 byteArray = memoryStream.ToArray();
 
@@ -164,7 +168,8 @@ namespace BeldaZo.ViewModel
                 {
                     if (byteArray.Count() == 0)
                     {
-                        file.GetStream().CopyTo(memoryStream);
+                        using (var fotoStream = file.GetStream())
+                            fotoStream.CopyTo(memoryStream);
 
                         byteArray = memoryStream.ToArray();
 
@@ -175,8 +180,7 @@ namespace BeldaZo.ViewModel
             }
 
             User.Foto = byteArray;
-            Stream stream = new MemoryStream(byteArray);
-            Image = ImageSource.FromStream(() => stream);
+            Image = ImageSource.FromStream(() => new MemoryStream(byteArray));
             this.CheckPicture = true;
         }
 

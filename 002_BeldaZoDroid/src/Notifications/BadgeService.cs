@@ -27,9 +27,9 @@ namespace BeldaZo.Droid.Notifications
 
             try
             {
-                // Count and badge change on the UI thread. Any failure is swallowed so the service
-                // still stops.
-                MainActivity.instance.RunOnUiThread(() => {
+                // Count and badge change on the UI thread, which runs even when no activity was
+                // created. Any failure is swallowed so the service still stops.
+                new Handler(Looper.MainLooper).Post(() => {
                     try {
                         // The count goes up before the badge is set, so the badge includes this
                         // notification, e.g. 3 becomes 4.

@@ -4,6 +4,7 @@ using Firebase.Iid;
 using WindowsAzure.Messaging;
 using System.Collections.Generic;
 using BeldaZo.Entities;
+using Plugin.DeviceInfo;
 
 namespace BeldaZo.Droid.Notifications
 {
@@ -31,7 +32,12 @@ namespace BeldaZo.Droid.Notifications
             hub = new NotificationHub("YOUR_NOTIFICATION_HUB_NAME",
                                 "Endpoint=sb://notification-namespace.example/;SharedAccessKeyName=DefaultListenSharedAccessSignature;SharedAccessKey=YOUR_LISTEN_SHARED_ACCESS_KEY", this);
 
-            // The device id is the only tag, which lets the backend target this device.
+            // The device id is the only tag, which lets the backend target this device. A refresh
+            // before MainActivity first runs makes the id, as MainActivity would.
+            if (string.IsNullOrWhiteSpace(Settings.DeviceId))
+            {
+                Settings.DeviceId = CrossDeviceInfo.Current.GenerateAppId(true);
+            }
             var tags = new List<string>() { Settings.DeviceId};
             try
             {
@@ -43,8 +49,16 @@ namespace BeldaZo.Droid.Notifications
             {
                Log.Error(TAG, ex.Message);
             }
-            var regID = hub.Register(token, tags.ToArray()).RegistrationId;
-            Log.Debug(TAG, $"Successful registration of ID {regID}");
+            try
+            {
+                // A failure (no network) is logged, as above, and does not end the service.
+                var regID = hub.Register(token, tags.ToArray()).RegistrationId;
+                Log.Debug(TAG, $"Successful registration of ID {regID}");
+            }
+            catch (System.Exception ex)
+            {
+                Log.Error(TAG, ex.Message);
+            }
         }
     }
 }

@@ -14,14 +14,16 @@ namespace BeldaZo.Droid.Renderers
     {
       base.OnElementChanged(e);
 
-      if (Control != null)
+      if (Control != null && e.OldElement == null)
       {
         // The line limit is read from the element on every layout pass, so a changed MaxLines
-        // applies after the next layout.
+        // applies after the next layout. It is set only when it changed, since setting it asks
+        // for another layout. One handler serves every element the renderer gets.
         Control.LayoutChange += (object s, LayoutChangeEventArgs arg) =>
         {
           Control.Ellipsize = TextUtils.TruncateAt.End;
-          Control.SetMaxLines(((MultipleLineLabel)Element).MaxLines);
+          if (Control.MaxLines != ((MultipleLineLabel)Element).MaxLines)
+            Control.SetMaxLines(((MultipleLineLabel)Element).MaxLines);
         };
       }
     }

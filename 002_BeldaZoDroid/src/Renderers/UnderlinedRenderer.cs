@@ -18,10 +18,10 @@ namespace BeldaZo.Droid.Renderers
       {
         if (Element != null)
         {
-          // Assigning replaces all paint flags with underline alone. IsUnderlined is read only at
+          // Underline is added to the paint flags already set. IsUnderlined is read only at
           // attach, so later changes are not picked up.
           if (((Underlined)Element).IsUnderlined)
-            Control.PaintFlags = PaintFlags.UnderlineText;
+            Control.PaintFlags |= PaintFlags.UnderlineText;
         }
       }
     }
