@@ -131,8 +131,7 @@ namespace BeldaZo.ViewModel
             }
             User.Foto = foto;
             // Each call of the factory reads the photo from its start.
-            ImageSource imagen = ImageSource.FromStream(() => new MemoryStream(foto));
-            Image = imagen;
+            Image = ImageSource.FromStream(() => new MemoryStream(foto));
         }
 
         public async Task PickPicture()
@@ -180,9 +179,7 @@ namespace BeldaZo.ViewModel
                 }
             }
             User.Foto = foto;
-            ImageSource imagen = ImageSource.FromStream(() => new MemoryStream(foto));
-
-            Image = imagen;
+            Image = ImageSource.FromStream(() => new MemoryStream(foto));
         }
 
         public async Task Guardar()

@@ -27,11 +27,11 @@ namespace BeldaZo.Views
         }
         void OnItemTapped(object sender, ItemTappedEventArgs e)
         {
-            var test = e.Item as Citas;
+            var cita = e.Item as Citas;
 
             // Both templates show the phone only in the agent form, yet tapping any entry dials
             // the visit's phone; the cast assumes every list item is a Citas.
-            Device.OpenUri(new Uri(string.Format("tel:{0}", test.TelefonoVisita)));
+            Device.OpenUri(new Uri(string.Format("tel:{0}", cita.TelefonoVisita)));
         }
     }
 }

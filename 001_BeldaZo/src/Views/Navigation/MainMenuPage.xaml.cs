@@ -27,7 +27,6 @@ namespace BeldaZo.Views.Navigation
             // The header and footer bind to this same model through Header and Footer set to the
             // page context.
             this.BindingContext = _vm;
-            var versionTracking = Plugin.VersionTracking.CrossVersionTracking.Current;
         }
 
         private async void LvPantallas_OnItemTapped(object sender, ItemTappedEventArgs e)
