@@ -52,7 +52,7 @@ namespace BeldaZo.Droid
             base.OnCreate(bundle);
 
             // From Android 8 a notification is shown only on a channel that the app has created.
-            if ((int)Build.VERSION.SdkInt >= (int)BuildVersionCodes.O)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
             {
                 var notificationChannelId = GetString(Resource.String.notification_channel_id);
                 ((NotificationManager)GetSystemService(NotificationService)).CreateNotificationChannel(new NotificationChannel(notificationChannelId, notificationChannelId, NotificationImportance.Default));
@@ -96,7 +96,7 @@ namespace BeldaZo.Droid
         {
             // Runtime permission prompts exist only from Android 6 on; older versions grant
             // manifest permissions at install.
-            int os = (int)CrossDeviceInfo.Current.VersionNumber.Major;
+            int os = CrossDeviceInfo.Current.VersionNumber.Major;
             if (os >= 6)
             {
                 List<string> permissionsRequest = new List<string>();

@@ -63,7 +63,7 @@ namespace BeldaZo.Droid.Notifications
             Notification notification;
 
             // Dependiendo de la versión de Android se crea la notificación de una forma u otra.
-            if ((int)Build.VERSION.SdkInt >= (int)BuildVersionCodes.O)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
             {
                 // From API 26 a notification needs a channel, whose id comes from resources.
                 var notificationChannelId = GetString(Resource.String.notification_channel_id);

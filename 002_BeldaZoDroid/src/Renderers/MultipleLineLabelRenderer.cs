@@ -22,8 +22,8 @@ namespace BeldaZo.Droid.Renderers
         Control.LayoutChange += (object s, LayoutChangeEventArgs arg) =>
         {
           Control.Ellipsize = TextUtils.TruncateAt.End;
-          if (Control.MaxLines != ((MultipleLineLabel)Element).MaxLines)
-            Control.SetMaxLines(((MultipleLineLabel)Element).MaxLines);
+          if (Control.MaxLines != Element.MaxLines)
+            Control.SetMaxLines(Element.MaxLines);
         };
       }
     }
